@@ -76,7 +76,7 @@ public sealed class UrlLink
             string value = match.Value.TrimEnd('.', ',', ';', ':', '!', '?');
             while (value.Length > 0 && IsUnbalancedClosing(value)) value = value.Substring(0, value.Length - 1);
             string url = value.StartsWith("www.", StringComparison.OrdinalIgnoreCase) ? "https://" + value : value;
-            if (Uri.TryCreate(url, UriKind.Absolute, out Uri uri) && (!url.StartsWith("www.", StringComparison.OrdinalIgnoreCase) || (!string.IsNullOrEmpty(uri.Host) && !uri.Host.Equals("www.", StringComparison.OrdinalIgnoreCase))))
+            if (Uri.TryCreate(url, UriKind.Absolute, out Uri uri) && (!value.StartsWith("www.", StringComparison.OrdinalIgnoreCase) || (!string.IsNullOrEmpty(uri.Host) && !uri.Host.Equals("www.", StringComparison.OrdinalIgnoreCase))))
             {
                 // Maps positions in the decoded text back to the raw line; the end uses the last
                 // kept character, so a trailing escape counts in full.
