@@ -80,8 +80,9 @@ public sealed class UrlLink
             {
                 // Maps positions in the decoded text back to the raw line; the end uses the last
                 // kept character, so a trailing escape counts in full.
-                int link = start == null ? match.Index : start[match.Index]; int finish = end == null ? match.Index + value.Length : end[match.Index + value.Length - 1];
-                links.Add(new UrlLink { Start = link, Length = finish - link, Text = source.Substring(link, finish - link), Url = url });
+                int linkStart = start == null ? match.Index : start[match.Index];
+                int linkEnd = end == null ? match.Index + value.Length : end[match.Index + value.Length - 1];
+                links.Add(new UrlLink { Start = linkStart, Length = linkEnd - linkStart, Text = source.Substring(linkStart, linkEnd - linkStart), Url = url });
             }
         }
 
