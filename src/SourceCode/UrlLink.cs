@@ -58,7 +58,7 @@ public sealed class UrlLink
             {
                 int length = 1;
                 string value = source[i].ToString();
-                if (encoded != null && next < encoded.Count && encoded[next].Index == i)
+                if (next < encoded.Count && encoded[next].Index == i)
                 {
                     Match match = encoded[next++]; length = match.Length;
                     value = mode == UrlDetectionMode.Xml ? WebUtility.HtmlDecode(match.Value) : DecodeJson(match.Value);
