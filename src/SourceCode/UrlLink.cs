@@ -91,7 +91,9 @@ public sealed class UrlLink
 
     private static bool IsUnbalancedClosing(string value)
     {
-        char close = value[value.Length - 1]; int pair = ")]}".IndexOf(close); if (pair < 0)
+        char close = value[value.Length - 1];
+        int pair = ")]}".IndexOf(close);
+        if (pair < 0)
             return false;
 
         char open = "([{"[pair]; int balance = 0;
